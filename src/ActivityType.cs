@@ -1,0 +1,12 @@
+namespace NordaDor;
+
+// Enum for activity types
+public enum ActivityType
+{
+    AddStoryAction,
+    RemoveStoryAction,
+    UpdateStoryAction,
+    AddStoryAsset,
+    RemoveStoryAsset,
+    UpdateStoryAsset
+}
