@@ -65,12 +65,13 @@ public interface ISignalIRUserServer
     /// Update the username for the currently connected user.
     /// </summary>
     /// <param name="currentPassword">The user's current password, required for this action.</param>
+    /// <param name="newUsername">The new username to set for the user.</param>
     /// <returns>The updated username if successful, otherwise an empty string.</returns>
     /// <remarks>
     /// This method will throw an exception if the user is not connected.
     /// </remarks>
     /// <exception cref="UnauthorizedAccessException">Thrown if the current password is incorrect.</exception>
-    Task<string> UpdateUsername(string currentPassword);
+    Task<string> UpdateUsername(string currentPassword, string newUsername);
 
     /// <summary>
     /// Update the password for the currently connected user.

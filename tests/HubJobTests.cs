@@ -85,6 +85,8 @@ public class HubJobTests : IAsyncLifetime
         Assert.Equal("alice", await alice.ServerMethods.GetUsername());
         Assert.Equal("alice", (await alice.ServerMethods.GetUser(await alice.ServerMethods.GetUserID()))!.Username);
         await Assert.ThrowsAsync<HubException>(() => alice.ServerMethods.UpdatePassword("wrong", "new"));
+        Assert.Equal("alicia", await alice.ServerMethods.UpdateUsername("pw", "alicia"));
+        Assert.Equal("alicia", await alice.ServerMethods.GetUsername());
     }
 
     [Fact]

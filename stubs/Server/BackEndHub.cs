@@ -165,9 +165,10 @@ public class BackEndHub : Hub<ISignalIRStoryActionClient>, ISignalIRServer
         }
     }
 
-    public async Task<string> UpdateUsername(string currentPassword)
+    public async Task<string> UpdateUsername(string currentPassword, string newUsername)
     {
         CheckPassword(currentPassword);
+        Caller.Username = newUsername;
         return Caller.Username;
     }
 
