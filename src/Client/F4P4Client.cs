@@ -113,7 +113,8 @@ public class F4P4Client
     public static async Task<Stream> DownloadThumbnailStreamAsync(HttpClient Client, string requestUri, CancellationToken cancellationToken = default)
     {
         var response = await Client.GetAsync(requestUri, HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
-        response.EnsureSuccessStatusCode();
+        try { response.EnsureSuccessStatusCode(); }
+        catch { response.Dispose(); throw; }
         var responseStream = await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
         return responseStream;
     }
@@ -179,8 +180,10 @@ public class F4P4Client
         }
 
         var response = await httpClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
-        // A non-success status throws here, so the response is returned only for 2xx results.
-        response.EnsureSuccessStatusCode();
+        // A non-success status throws here after the response is disposed, so the response is
+        // returned only for 2xx results.
+        try { response.EnsureSuccessStatusCode(); }
+        catch { response.Dispose(); throw; }
         return response;
     }
 
