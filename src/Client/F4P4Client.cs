@@ -115,8 +115,7 @@ public class F4P4Client
         var response = await Client.GetAsync(requestUri, HttpCompletionOption.ResponseHeadersRead, cancellationToken).ConfigureAwait(false);
         try { response.EnsureSuccessStatusCode(); }
         catch { response.Dispose(); throw; }
-        var responseStream = await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
-        return responseStream;
+        return await response.Content.ReadAsStreamAsync(cancellationToken).ConfigureAwait(false);
     }
 
     /// <summary>
@@ -211,8 +210,7 @@ public class F4P4Client
         }
         public async Task<T> InvokeMethodWithResultAsync<T>(string methodName, object[] args)
         {
-            var result = await _client._clientHubConnection.InvokeCoreAsync<T>(methodName, args);
-            return result;
+            return await _client._clientHubConnection.InvokeCoreAsync<T>(methodName, args);
         }
 
         /// <summary>
@@ -237,11 +235,9 @@ public class F4P4Client
                 // it by reflection; for Task<int> this calls InvokeMethodWithResultAsync<int>.
                 var genericMethodForResultType = genericMethod.MakeGenericMethod(resultType);
 
-                // Call the generic method with the right type parameter
-                var resultTask = (Task)genericMethodForResultType.Invoke(this, new object[] { method.Name, args });
-
-                // The task is returned as-is so the proxy hands the caller a typed Task<T>.
-                return resultTask;
+                // Call the generic method with the right type parameter; the task is returned as-is
+                // so the proxy hands the caller a typed Task<T>.
+                return genericMethodForResultType.Invoke(this, new object[] { method.Name, args });
             }
 
             // Fallback
