@@ -91,16 +91,11 @@ public class F4P4Client
         public T GetInstance()
         {
             // The generated object both implements T and derives from the handler, which is why
-            // the casts below both succeed.
+            // the cast below succeeds and it is returned as T.
             var proxy = DispatchProxy.Create<T, ServerCallsProxyHandler<T>>();
             (proxy as ServerCallsProxyHandler<T>).SetServerCalls(this.serverCalls);
 
-            if (proxy is T p)
-            {
-                return p;
-            }
-
-            return default(T);
+            return proxy;
         }
     }
 
